@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class GameConfig : MonoBehaviour {
+	public LevelData[] allLevelsData;
+}

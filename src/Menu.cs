@@ -161,8 +161,9 @@ public class Menu : MonoBehaviour {
 	void BackButtonClick() {
 		backButton.collider.isTrigger = true;
 		// Stops ShowBoards, ShowDescription, AutoScroll and DotsManage so they do not fight
-		// HideBoards; WaitForEscape ends here too.
+		// HideBoards; WaitForEscape stops too, so it starts again.
 		StopAllCoroutines();
+		StartCoroutine(this.WaitForEscape());
 		StartCoroutine(HideBoards());
 		StartCoroutine(Overlay.Clear(helpBoard, 1f));
 	}

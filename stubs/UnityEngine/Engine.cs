@@ -24,8 +24,6 @@ namespace UnityEngine {
 		/// wakes them once all are made.
 		/// </summary>
 		public static void Load(string scene) {
-			Action build;
-			if (!Scenes.TryGetValue(scene, out build)) throw new ArgumentException("No scene named " + scene);
 			foreach (GameObject g in objects.ToArray()) {
 				if (!g.kept) {
 					g.Destroy();
@@ -35,7 +33,7 @@ namespace UnityEngine {
 			Debug.Log("Loaded scene " + scene);
 			int first = objects.Count;
 			loading = true;
-			build();
+			Scenes[scene]();
 			loading = false;
 			foreach (GameObject g in objects.GetRange(first, objects.Count - first))
 				foreach (Component c in g.components.ToArray()) Wake(c);

@@ -31,12 +31,14 @@ namespace UnityEngine {
 		}
 
 		public static int GetInt(string key, int defaultValue) {
+			string text;
 			int value;
-			return Values.ContainsKey(key) && int.TryParse(Values[key], out value) ? value : defaultValue;
+			return Values.TryGetValue(key, out text) && int.TryParse(text, out value) ? value : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue = "") {
-			return Values.ContainsKey(key) ? Values[key] : defaultValue;
+			string value;
+			return Values.TryGetValue(key, out value) ? value : defaultValue;
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }

@@ -125,7 +125,7 @@ public class tk2dUIColorItem : tk2dUIBaseItemControl
         sprite.color = coloringTargetColor;
 
         internalColoringInProgress = false;
-        if (!canButtonBeHeldDown)
+        if (!canButtonBeHeldDown && coloringTargetColor != onUpColor)
         {
             if (coloringDuration <= 0f)
             {

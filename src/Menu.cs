@@ -172,7 +172,7 @@ public class Menu : MonoBehaviour {
 		// infoText is exactly Color.white only after ShowDescription's fade completes, so a touch
 		// from then on stops AutoScroll and hands scrolling to the user.
 		if (infoText.color == Color.white) {
-			StopAllCoroutines();
+			StopCoroutine("AutoScroll");
 		}
 		StartCoroutine(DotsManage());
 	}
@@ -283,7 +283,7 @@ public class Menu : MonoBehaviour {
 			infoText.color = Color.Lerp(new Color(1f,1f,1f,0f), Color.white, lerpFrac);
 			yield return null;
 		}
-		StartCoroutine(this.AutoScroll());
+		StartCoroutine("AutoScroll");
 	}
 		
 	IEnumerator HideDescription(){

@@ -94,6 +94,10 @@ public class MenuTests : World {
 		Engine.Run(21f);
 		Assert.InRange(GameObject.Find("/Menu/Help/Description/Content").transform.localPosition.y, 1700f, 1702f);
 		Assert.Equal(0f, Colour("/Menu/Help/Dots").a);
+		Click("/Menu/Help/Description");
+		Input.Release(KeyCode.Escape);
+		Engine.Run(1.1f);
+		Assert.True(Engine.quit);
 	}
 
 	[Fact]
@@ -149,6 +153,11 @@ public class MenuTests : World {
 		Assert.NotEqual(Color.white, tint.sprite.color);
 		Engine.Run(0.2f);
 		Assert.Equal(Color.white, tint.sprite.color);
+		store.Release();
+		Engine.Run(0.15f);
+		store.Press();
+		Engine.Run(0.05f);
+		Assert.InRange(tint.sprite.color.r, 0.6f, 0.9f);
 	}
 
 	[Fact]

@@ -93,6 +93,7 @@ namespace UnityEngine {
 
 	public class Coroutine {
 		internal readonly MonoBehaviour owner;
+		internal string methodName;
 		readonly IEnumerator routine;
 		internal bool done;
 		Func<bool> ready = () => true;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
@@ -133,6 +134,21 @@ namespace UnityEngine {
 			c.Step();
 			if (!c.done) Engine.coroutines.Add(c);
 			return c;
+		}
+
+		public Coroutine StartCoroutine(string methodName) {
+			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, null));
+			c.methodName = methodName;
+			return c;
+		}
+
+		/// <summary>
+		/// Stops only the coroutines started by this name, as in the engine.
+		/// </summary>
+		public void StopCoroutine(string methodName) {
+			foreach (Coroutine c in Engine.coroutines)
+				if (c.owner == this && c.methodName == methodName) c.done = true;
 		}
 
 		public void StopAllCoroutines() {

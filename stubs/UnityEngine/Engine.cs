@@ -85,9 +85,9 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void Call(object target, string method) {
+		internal static object Call(object target, string method) {
 			MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null) m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+			return m != null ? m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null) : null;
 		}
 	}
 

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
@@ -137,8 +136,7 @@ namespace UnityEngine {
 		}
 
 		public Coroutine StartCoroutine(string methodName) {
-			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, null));
+			Coroutine c = StartCoroutine((IEnumerator)Engine.Call(this, methodName));
 			c.methodName = methodName;
 			return c;
 		}

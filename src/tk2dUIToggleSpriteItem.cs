@@ -19,7 +19,7 @@ public class tk2dUIToggleSpriteItem : tk2dUIBaseItemControl {
 
     private bool playerPrefsValue {
         // A missing key yields defaultState; a stored 1 means on.
-        get { return PlayerPrefs.GetInt(playerPrefsStringKey, defaultState?1:0) == 1 ? true : false; }
+        get { return PlayerPrefs.GetInt(playerPrefsStringKey, defaultState?1:0) == 1; }
         // Saved on every write so the state survives an abrupt exit.
         set { PlayerPrefs.SetInt(playerPrefsStringKey, value ? 1 : 0); PlayerPrefs.Save(); } 
     }
